@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Diagnostics;
+using System.Globalization;
 
 
 namespace pstopdf
@@ -64,9 +65,7 @@ namespace pstopdf
 
         public static void WriteLog(string message, int ErrorLevel)
         {
-            // The slashes take the current culture's date separator, so stamps can differ between
-            // machines.
-            string dataLine = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + " pstopdf [" + ErrorLevel.ToString() + "] " + message;
+            string dataLine = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture) + " pstopdf [" + ErrorLevel.ToString() + "] " + message;
 
             //Creates folder.
             if (!Directory.Exists(progFolder + @"log")) Directory.CreateDirectory(progFolder + @"log");
