@@ -15,7 +15,7 @@ converts() {
     [ "$(grep -ao '/MediaBox \[0 0 595 842\]' "$1" | wc -l)" -eq 2 ]
 }
 # Under a culture whose separators are not / and :, the log's stamp still reads yyyy/MM/dd HH:mm:ss.
-LANG=de_DE.UTF-8 check converts 'out one.pdf' 'two pages.ps'
+LC_ALL=de_DE.UTF-8 check converts 'out one.pdf' 'two pages.ps'
 check grep -qE '^[0-9]{4}/[0-9]{2}/[0-9]{2} [0-9]{2}:[0-9]{2}:[0-9]{2} pstopdf \[0\] .*-sOutputFile="out one\.pdf" "two pages\.ps"$' <(head -n 1 log/PS-PDF.txt)
 check converts 'out two.pdf' '"two pages.ps"'
 echo "$pass passed, $fail failed"
